@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class PutPicsWithTools : MonoBehaviour, IPointerClickHandler
+{
+	public List<string> usingToolNames;
+
+	public string step_Add;
+
+	public List<GameObject> openTars;
+
+	public List<GameObject> closeTars;
+
+	public List<GameObject> finalOpenTars;
+
+	public List<GameObject> finalCloseTars;
+
+	public string sceneName;
+
+	public List<string> openTarsPaths;
+
+	public List<string> closeTarsPaths;
+
+	public List<string> finalOpenTarsPaths;
+
+	public List<string> finalCloseTarsPaths;
+
+	public bool SameTool;
+
+	public bool NotFade;
+
+	public float fadeTime = 0.6f;
+
+	private int remainTimes;
+
+	private int index;
+
+	private void Start()
+	{
+		remainTimes = usingToolNames.Count;
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		if (!SameTool)
+		{
+			index = 0;
+		}
+		for (int i = index; i < usingToolNames.Count; i++)
+		{
+			if (!string.Equals(Tools.GetUsingName(), usingToolNames[i]))
+			{
+				continue;
+			}
+			index++;
+			Tools.usingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
+			if (openTars.Count > i)
+			{
+				openTars[i].SetActive(true);
+				if (!NotFade)
+				{
+					openTars[i].GetComponent<Image>().DOFade(1f, fadeTime);
+				}
+			}
+			if (closeTars.Count > i)
+			{
+				Object.Destroy(closeTars[i]);
+			}
+			if (!string.IsNullOrEmpty(sceneName))
+			{
+				if (openTarsPaths.Count > i)
+				{
+					Transform transform = PanelManager.mainRoot.Find(sceneName + "/" + openTarsPaths[i]);
+					transform.gameObject.SetActive(true);
+				}
+				if (closeTarsPaths.Count > i)
+				{
+					Object.Destroy(PanelManager.mainRoot.Find(sceneName + "/" + closeTarsPaths[i]).gameObject);
+				}
+			}
+			remainTimes--;
+			if (remainTimes < 1)
+			{
+				if (!string.IsNullOrEmpty(step_Add))
+				{
+					Steps.AddStep(step_Add);
+				}
+				if (finalOpenTars.Count > 0)
+				{
+					for (int j = 0; j < finalOpenTars.Count; j++)
+					{
+						finalOpenTars[j].SetActive(true);
+					}
+				}
+				if (finalCloseTars.Count > 0)
+				{
+					for (int k = 0; k < finalCloseTars.Count; k++)
+					{
+						Object.Destroy(finalCloseTars[k]);
+					}
+				}
+				if (!string.IsNullOrEmpty(sceneName))
+				{
+					if (finalOpenTarsPaths.Count > 0)
+					{
+						for (int l = 0; l < finalOpenTarsPaths.Count; l++)
+						{
+							Transform transform2 = PanelManager.mainRoot.Find(sceneName + "/" + finalOpenTarsPaths[l]);
+							transform2.gameObject.SetActive(true);
+						}
+					}
+					if (finalCloseTarsPaths.Count > 0)
+					{
+						for (int m = 0; m < finalCloseTarsPaths.Count; m++)
+						{
+							Object.Destroy(PanelManager.mainRoot.Find(sceneName + "/" + finalCloseTarsPaths[m]).gameObject);
+						}
+					}
+				}
+				Object.Destroy(base.gameObject);
+			}
+			break;
+		}
+	}
+}
