@@ -40,6 +40,9 @@ public class PurchaseManager : MonoBehaviour,IStoreListener {
         builder.AddProduct(PurchaseProcess.AllTipsID6, ProductType.NonConsumable);
         builder.AddProduct(PurchaseProcess.AllTipsInGame, ProductType.NonConsumable);
         builder.AddProduct(PurchaseProcess.Golds, ProductType.Consumable);
+        builder.AddProduct(PurchaseProcess.Level2ID, ProductType.NonConsumable);
+        builder.AddProduct(PurchaseProcess.Level3ID, ProductType.NonConsumable);
+        builder.AddProduct(PurchaseProcess.Level4ID, ProductType.NonConsumable);
         UnityPurchasing.Initialize(this, builder);
     }
 

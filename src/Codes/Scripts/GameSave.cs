@@ -248,7 +248,7 @@ public class GameSave : MonoBehaviour {
         }
         Steps.ClearSteps();
     }
-    public static string GetEntirePath(Transform _tr,string _s)
+    public static string GetEntirePath(Transform _tr,string _s = "")
     {
         if (_tr.parent != null && _tr.parent.name != "Panel")
         {
