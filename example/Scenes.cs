@@ -81,6 +81,7 @@ public static class Scenes
         s.InvokeTool = Clip("InvokeTool"); s.OpenTool = Clip("OpenTool"); s.Back = Clip("Back");
         s.OpenDoor = Clip("OpenDoor"); s.Congratulations = Clip("Congratulations"); s.Bubble = Clip("Bubble");
         Node("PurchaseManager", null, typeof(PurchaseManager));
+        Node("SaveBuy", null, typeof(SaveBuy));
         PJSwitch pj = Node("PJSwitch", null, typeof(PJSwitch)).GetComponent<PJSwitch>();
         pj.switchID = "finddog";
         pj.pjAddress = "market://details?id=finddog";
