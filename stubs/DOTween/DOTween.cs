@@ -9,15 +9,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum Ease { Linear, OutQuad, InBack, OutBack, OutBounce }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
     {
@@ -58,7 +52,6 @@ namespace DG.Tweening
             float e;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) e = Easing.Evaluate(ease, 1f - f);
             else e = Easing.Evaluate(ease, f);
-            if (loopType == LoopType.Incremental) e += loop;
             Set(e);
         }
 
@@ -93,35 +86,17 @@ namespace DG.Tweening
         {
             if (t <= 0f) return 0f;
             if (t >= 1f) return 1f;
-            if (ease == Ease.Unset) ease = Ease.OutQuad;
-            if (ease == Ease.Linear) return t;
-            int i = (int)ease - 2, family = i / 3;
-            switch (i % 3)
+            switch (ease)
             {
-                case 0: return In(family, t);
-                case 1: return 1f - In(family, 1f - t);
-                default: return t < 0.5f ? In(family, 2f * t) / 2f : 1f - In(family, 2f - 2f * t) / 2f;
+                case Ease.Linear: return t;
+                case Ease.InBack: return InBack(t);
+                case Ease.OutBack: return 1f - InBack(1f - t);
+                case Ease.OutBounce: return BounceOut(t);
+                default: return 1f - (1f - t) * (1f - t);
             }
         }
 
-        static float In(int family, float t)
-        {
-            switch (family)
-            {
-                case 0: return 1f - MathF.Cos(t * MathF.PI / 2f);
-                case 1: return t * t;
-                case 2: return t * t * t;
-                case 3: return t * t * t * t;
-                case 4: return t * t * t * t * t;
-                case 5: return t <= 0f ? 0f : MathF.Pow(2f, 10f * (t - 1f));
-                case 6: return 1f - MathF.Sqrt(1f - t * t);
-                case 7:
-                    if (t <= 0f || t >= 1f) return t <= 0f ? 0f : 1f;
-                    return -MathF.Pow(2f, 10f * (t - 1f)) * MathF.Sin((t - 1.075f) * 2f * MathF.PI / 0.3f);
-                case 8: return t * t * ((BackS + 1f) * t - BackS);
-                default: return 1f - BounceOut(1f - t);
-            }
-        }
+        static float InBack(float t) { return t * t * ((BackS + 1f) * t - BackS); }
 
         static float BounceOut(float t)
         {

@@ -19,9 +19,9 @@ namespace UnityEngine
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         static readonly Dictionary<string, string> strings = new Dictionary<string, string>();
 
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var v) ? v : defaultValue;
+        public static int GetInt(string key) => ints.TryGetValue(key, out var v) ? v : 0;
         public static void SetInt(string key, int value) => ints[key] = value;
-        public static string GetString(string key, string defaultValue = "") => strings.TryGetValue(key, out var v) ? v : defaultValue;
+        public static string GetString(string key) => strings.TryGetValue(key, out var v) ? v : "";
         public static void SetString(string key, string value) => strings[key] = value ?? "";
         public static void DeleteAll() { ints.Clear(); strings.Clear(); }
     }
