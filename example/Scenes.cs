@@ -82,6 +82,7 @@ public static class Scenes
         s.OpenDoor = Clip("OpenDoor"); s.Congratulations = Clip("Congratulations"); s.Bubble = Clip("Bubble");
         Node("PurchaseManager", null, typeof(PurchaseManager));
         Node("SaveBuy", null, typeof(SaveBuy));
+        Node("ADS", null, typeof(ADS));
         PJSwitch pj = Node("PJSwitch", null, typeof(PJSwitch)).GetComponent<PJSwitch>();
         pj.switchID = "finddog";
         pj.pjAddress = "market://details?id=finddog";
@@ -124,7 +125,6 @@ public static class Scenes
         Node("SaveBuy", null, typeof(SaveBuy));
         Node("ReadXml", null, typeof(ReadXml));
         Node("UnityAD", null, typeof(UnityAD));
-        Node("ADS", null, typeof(ADS));
     }
 
     static GameObject BackButton(GameObject go)

@@ -23,8 +23,6 @@ public class LevelFlowTests
     {
         Game.Level(1);
         Game.Click("Mains/Y1/Y1Key");
-        Game.Select("Y1Key");
-        Game.Click("Mains/Y1/Y1Door");
         PickUpTool lens = Game.Add<PickUpTool>("Y1Lens");
         lens.SceneName = "Y1";
         lens.type = PickUpTool.ToolType.CanOpen;
@@ -36,6 +34,8 @@ public class LevelFlowTests
         Engine.Run(0.1f);
         Game.Click("Mains/Y1/Y1Lens");
         Game.Click("Mains/Y1/Y1Radio");
+        Game.Select("Y1Key");
+        Game.Click("Mains/Y1/Y1Door");
 
         Steps.ClearSteps();
         Engine.Reset();
@@ -60,6 +60,19 @@ public class LevelFlowTests
         Engine.Run(0.5f);
         Assert.NotNull(Game.Active("Mains/Y1/Y1Key"));
         Assert.Null(Tools.ToolRoot.Find("Y1Lens"));
+        Game.NoErrors();
+    }
+
+    [Fact]
+    public void FreshLevelWhoseFirstChangeOnlyOpensStillLoadsPages()
+    {
+        Game.Level(1);
+        Door door = Game.Add<Door>("Gate");
+        door.openTars.Add(Game.Hidden("Inside"));
+        Engine.Run(0.1f);
+        Game.Click("Mains/Y1/Gate");
+        Game.Click("Coins");
+        Assert.NotNull(Game.Active("ShopRoot/CreateGoldPanel/Panel/Close"));
         Game.NoErrors();
     }
 

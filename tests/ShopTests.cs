@@ -160,28 +160,27 @@ public class ShopTests
     }
 
     [Fact]
-    public void BannerIsRemovedForGoodWhenAdsAreBought()
+    public void BannerIsRemovedForGoodWhenAdsAreBoughtInTheMenu()
     {
         Game.MenuScene();
-        Menu.PlayGame(1);
-        Engine.Run(0.2f);
+        Game.Click("Levels/L1", 0.2f);
         Assert.True(Advertisement.Banner.isShowing);
+        SceneManager.LoadScene(0);
+        Engine.Run(0.2f);
         UnityPurchasing.paying = true;
         try
         {
-            PurchaseProcess.BuyAD();
+            Game.Click("SomeThings/ADS", 0.1f);
         }
         finally
         {
             UnityPurchasing.paying = false;
         }
-        Engine.Run(0.1f);
         Assert.False(Advertisement.Banner.isShowing);
-        Assert.True(ADS.instance == null);
         Assert.Contains("ADS", SaveBuy.instance.GetBuys());
-        Menu.PlayGame(2);
-        Engine.Run(0.2f);
+        Game.Click("Levels/L2", 0.2f);
         Assert.False(Advertisement.Banner.isShowing);
+        Game.NoErrors();
     }
 
     [Fact]

@@ -10,7 +10,17 @@ public class ADS : MonoBehaviour {
 
     void Start()
     {
-        instance = this;
+        if (instance == null)
+        {
+            instance = this;
+        }
+
+        if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        DontDestroyOnLoad(gameObject);
         if (PlayerPrefs.GetInt("ADS") != 6)
         {
             Advertisement.Banner.Show(bannerId);

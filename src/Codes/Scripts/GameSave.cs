@@ -75,6 +75,7 @@ public class GameSave : MonoBehaviour {
         if (instance.df.openPath != null && instance.df.openPath.Length > 0)
         {
             List<string> _s = new List<string>();
+            if (instance.df.deletePath != null)
             for(int i=0;i< instance.df.deletePath.Length; i++)
             {
                 _s.Add(instance.df.deletePath[i]);

@@ -23,6 +23,7 @@ public class Door : MonoBehaviour, IPointerClickHandler
             if (Tools.GetUsingName() != toolName)
                 return;
             Tools.usingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
+            GameSave.instance.SaveTools();
         }
         if (step_Need.Count > 0)
         {
