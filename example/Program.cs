@@ -28,7 +28,9 @@ public static class Program
                         Engine.Click(go);
                     break;
                 case "wait":
-                    Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                        goto default;
+                    Engine.Run(seconds);
                     break;
                 case "show":
                     GameObject root = GameObject.Find(arg == string.Empty ? "/Canvas/Panel" : "/Canvas/Panel/" + arg);

@@ -96,6 +96,9 @@ public class BagTests
         GameObject dust = Game.Add("Dust", null, typeof(Image));
         put.ShowTars.Add(vase);
         put.HideTars.Add(dust);
+        put.SceneName = "Y1";
+        put.FinalOpenInScenePath = "Y1Cabinet";
+        put.FinalCloseInScenePath = "Y1Note";
         Engine.Run(0.1f);
         Game.Click("Mains/Y1/Table");
         Assert.False(vase.activeSelf);
@@ -107,6 +110,8 @@ public class BagTests
         Assert.True(Steps.CheckStep("Y1VasePut"));
         Assert.Equal(1, Tools.ToolRoot.Find("Y1Vase").GetComponent<ClickOnTools>().useTimes);
         Assert.Contains("Mains/Y1/VaseOnTable", Game.Saved(d => d.openPath));
+        Assert.NotNull(Game.Active("Mains/Y1/Y1Cabinet"));
+        Assert.Null(Game.Room.Find("Y1Note"));
         Game.NoErrors();
     }
 
@@ -114,7 +119,7 @@ public class BagTests
     public void PutPicsWithToolsTakesItsToolsThenFinishes()
     {
         Game.Level(1);
-        Game.Tool("Y1Red");
+        Game.Tool("Y1Red", "", 2);
         Game.Tool("Y1Blue");
         PutPicsWithTools frame = Game.Add<PutPicsWithTools>("Frame");
         frame.usingToolNames.Add("Y1Red");
@@ -127,15 +132,16 @@ public class BagTests
         frame.finalOpenTars.Add(done);
         frame.step_Add = "Y1FrameDone";
         Engine.Run(0.1f);
-        Game.Select("Y1Blue");
-        Game.Click("Mains/Y1/Frame");
-        Assert.True(blue.activeSelf);
-        Assert.False(done.activeSelf);
-        Assert.Null(Tools.ToolRoot.Find("Y1Blue"));
-        Assert.Equal(string.Empty, Tools.GetUsingName());
         Game.Select("Y1Red");
         Game.Click("Mains/Y1/Frame");
-        Assert.True(red.activeSelf && done.activeSelf);
+        Game.Click("Mains/Y1/Frame");
+        Assert.True(red.activeSelf);
+        Assert.False(done.activeSelf);
+        Game.Select("Y1Blue");
+        Game.Click("Mains/Y1/Frame");
+        Assert.Null(Tools.ToolRoot.Find("Y1Blue"));
+        Assert.Equal(string.Empty, Tools.GetUsingName());
+        Assert.True(blue.activeSelf && done.activeSelf);
         Assert.True(frame == null);
         Assert.True(Steps.CheckStep("Y1FrameDone"));
         Game.NoErrors();

@@ -122,6 +122,9 @@ public class LevelFlowTests
         Door door = Game.Add<Door>("Gate");
         door.step_Need.Add("Y1Power");
         door.step_Add = "Y1GateOpen";
+        door.toolName = "Y1Crowbar";
+        Game.Tool("Y1Crowbar");
+        Game.Select("Y1Crowbar");
         GameObject inside = Game.Hidden("Inside");
         GameObject bars = Game.Add("Bars", null, typeof(Image));
         door.openTars.Add(inside);
@@ -129,10 +132,12 @@ public class LevelFlowTests
         Engine.Run(0.1f);
         Game.Click("Mains/Y1/Gate");
         Assert.False(inside.activeSelf);
+        Assert.NotNull(Tools.ToolRoot.Find("Y1Crowbar"));
         Steps.AddStep("Y1Power");
         Game.Click("Mains/Y1/Gate");
         Assert.True(inside.activeSelf);
         Assert.True(bars == null);
+        Assert.Null(Tools.ToolRoot.Find("Y1Crowbar"));
         Assert.True(Steps.CheckStep("Y1GateOpen"));
         Assert.Contains("Mains/Y1/Inside", Game.Saved(d => d.openPath));
         Assert.Contains("Mains/Y1/Bars", Game.Saved(d => d.deletePath));

@@ -37,10 +37,10 @@ public class MotionTests
         smoke.SetActive(true);
         steam.SetActive(true);
         Engine.Run(2);
-        Assert.True(smoke != null);
-        Assert.False(steam.activeSelf);
+        Assert.True(smoke != null && steam.activeSelf);
         Engine.Run(1.1f);
         Assert.True(smoke == null);
+        Assert.False(steam.activeSelf);
     }
 
     [Fact]

@@ -348,7 +348,7 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 				if (rawParent.childCount == closeUsingCount)
 				{
 					Debug.Log("closeScene2");
-					if (closeLoadPath.Count > 0)
+					if (closeLoadPath.Count > 0 || openLoadPath.Count > 0)
 					{
 						DoPathCloseOpen();
 					}

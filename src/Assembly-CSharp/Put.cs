@@ -85,7 +85,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
 				}
 				if (!string.IsNullOrEmpty(FinalOpenInScenePath))
 				{
-					Transform transform2 = PanelManager.mainRoot.Find(FinalOpenInScenePath);
+					Transform transform2 = PanelManager.mainRoot.Find(SceneName + "/" + FinalOpenInScenePath);
 					if (transform2 != null)
 					{
 						transform2.gameObject.SetActive(true);
@@ -95,7 +95,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
 				}
 				if (!string.IsNullOrEmpty(FinalCloseInScenePath))
 				{
-					Transform transform3 = PanelManager.mainRoot.Find(FinalCloseInScenePath);
+					Transform transform3 = PanelManager.mainRoot.Find(SceneName + "/" + FinalCloseInScenePath);
 					if (transform3 != null)
 					{
 						Object.Destroy(transform3.gameObject);
@@ -168,6 +168,11 @@ public class Put : MonoBehaviour, IPointerClickHandler
 		}
 		if (HideTars.Count <= 0)
 		{
+			if (ShowTars.Count <= 0)
+			{
+				FinalFade();
+				GameSave.instance.SaveTools();
+			}
 			return;
 		}
 		foreach (GameObject hideTar in HideTars)

@@ -56,6 +56,7 @@ public class PutPicsWithTools : MonoBehaviour, IPointerClickHandler
 				continue;
 			}
 			index++;
+			usingToolNames[i] = null;
 			Tools.usingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
 			if (openTars.Count > i)
 			{

@@ -135,6 +135,10 @@ public class GameSave : MonoBehaviour {
                 else
                 {
                     _tr = FindByName(name, _a);
+                    if (_tr != null)
+                    {
+                        return _tr;
+                    }
                 }
             }
         }
@@ -251,12 +255,12 @@ public class GameSave : MonoBehaviour {
     }
     public static string GetEntirePath(Transform _tr,string _s = "")
     {
+        if (_s == string.Empty)
+        {
+            _s = _tr.name;
+        }
         if (_tr.parent != null && _tr.parent.name != "Panel")
         {
-            if (_s == string.Empty)
-            {
-                _s = _tr.name;
-            }
             _s = _s.Insert(0, _tr.parent.name + "/");
             _s=GetEntirePath(_tr.parent, _s);
         }

@@ -39,7 +39,12 @@ public class DisappearSeconds : MonoBehaviour, IPointerClickHandler
     void Start()
     {
         if (FadeOrNot)
-            GetComponent<Image>().DOFade(fadeNums, 1).SetLoops(-1);//渐变
+        {
+            if (!IsText)
+                GetComponent<Image>().DOFade(fadeNums, 1).SetLoops(-1);//渐变
+            else
+                GetComponent<Text>().DOFade(fadeNums, 1).SetLoops(-1);
+        }
     }
 
     public void OnPointerClick(PointerEventData eventData)
@@ -124,12 +129,12 @@ public class DisappearSeconds : MonoBehaviour, IPointerClickHandler
             else
             {
                 if (!IsText)
-                    GetComponent<Image>().DOFade(0, SecondsToDisappear).OnComplete(() =>
+                    GetComponent<Image>().DOFade(0, DisappearMyselfTime).OnComplete(() =>
                     {
                         gameObject.SetActive(false);
                     });
                 else
-                    GetComponent<Text>().DOFade(0, SecondsToDisappear).OnComplete(() =>
+                    GetComponent<Text>().DOFade(0, DisappearMyselfTime).OnComplete(() =>
                     {
                         gameObject.SetActive(false);
                     });

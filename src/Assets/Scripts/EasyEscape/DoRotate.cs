@@ -27,7 +27,8 @@ public class DoRotate : MonoBehaviour
     }
     public static void ShowRotate()
     {
-        GameObject panel = GameObject.Find("Canvas/Panel/Rotating");
+        Transform found = GameObject.Find("Canvas/Panel").transform.Find("Rotating");
+        GameObject panel = found == null ? null : found.gameObject;
         if (panel == null)
             panel = Instantiate(Resources.Load<GameObject>("Rotating"), GameObject.Find("Canvas/Panel").transform, false);
         panel.gameObject.SetActive(true);

@@ -18,17 +18,17 @@ public class Door : MonoBehaviour, IPointerClickHandler
     {
         SoundsManager.PlaySound_PutOrDoor();
 
+        if (step_Need.Count > 0)
+        {
+            if (!Steps.CheckStep(step_Need))
+                return;
+        }
         if (!string.IsNullOrEmpty(toolName))
         {
             if (Tools.GetUsingName() != toolName)
                 return;
             Tools.usingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
             GameSave.instance.SaveTools();
-        }
-        if (step_Need.Count > 0)
-        {
-            if (!Steps.CheckStep(step_Need))
-                return;
         }
 
         if (!string.IsNullOrEmpty(step_Add))

@@ -76,7 +76,7 @@ public class InputDoor : MonoBehaviour
         }
         else
         {
-            if (str != CorrectText.Substring(nowKey.Length, 1))
+            if (nowKey.Length >= CorrectText.Length || str != CorrectText.Substring(nowKey.Length, 1))
             {
                 nowKey = string.Empty;
                 if (str == CorrectText.Substring(0, 1))

@@ -71,7 +71,7 @@ public class GetCreateGold : MonoBehaviour {
             }
             else if (!string.IsNullOrEmpty(PlayerPrefs.GetString("WatchTime")))
             {
-                if (System.DateTime.Now > System.Convert.ToDateTime(PlayerPrefs.GetString("WatchTime")).AddMinutes(15) && PJSwitch.switchOpen)
+                if (System.DateTime.Now > System.Convert.ToDateTime(PlayerPrefs.GetString("WatchTime"), System.Globalization.CultureInfo.InvariantCulture).AddMinutes(15) && PJSwitch.switchOpen)
                 {
                     tr.Find("Video2").gameObject.SetActive(true);
                 }
@@ -89,7 +89,7 @@ public class GetCreateGold : MonoBehaviour {
         if (counts == 3)
         {
             tr.Find("Video2").gameObject.SetActive(false);
-            PlayerPrefs.SetString("WatchTime", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("WatchTime", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
         UpdateCountText();
     }

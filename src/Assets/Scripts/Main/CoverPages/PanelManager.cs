@@ -122,6 +122,7 @@ public class PanelManager : MonoBehaviour
             }
             else if (txt != null)
             {
+                txt.DOKill();
                 Color rawColor = txt.color;
                 txt.DOColor(Color.clear, 0.4f).OnKill(() => {
                     tr.gameObject.SetActive(active);

@@ -7,7 +7,7 @@ public class Y5ClickSwitchLamp : MonoBehaviour, IPointerClickHandler
 {
     public GameObject nightBG;
     public GameObject handLamp;
-    private static bool lighting = false;
+    private bool lighting = false;
     public void OnPointerClick(PointerEventData eventData)
     {
         if(nightBG != null)
@@ -37,7 +37,8 @@ public class Y5ClickSwitchLamp : MonoBehaviour, IPointerClickHandler
                 ima.DOFade(0, .3f).OnKill(delegate ()
                 {
                     lighting = true;
-                    nightBG.SetActive(false);
+                    if (nightBG != null)
+                        nightBG.SetActive(false);
                 });
                 if (han != null)
                 {

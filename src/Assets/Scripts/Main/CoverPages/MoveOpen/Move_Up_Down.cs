@@ -14,7 +14,8 @@ public class Move_Up_Down : MonoBehaviour,IPointerClickHandler {
     public float delayTime = 0.2f;//延迟时间
     public void OnPointerClick(PointerEventData eventData)
     {
-        Invoke("Move",delayTime);
+        if (needToClick)
+            Invoke("Move",delayTime);
     }
 	// Use this for initialization
 	void Start () {
