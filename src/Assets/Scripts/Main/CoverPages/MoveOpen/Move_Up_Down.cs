@@ -12,10 +12,14 @@ public class Move_Up_Down : MonoBehaviour,IPointerClickHandler {
     public int times = 4;//动作的次数
     public Ease easeType = Ease.OutBack;//平滑方式
     public float delayTime = 0.2f;//延迟时间
+    bool moving;
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (needToClick)
+        if (needToClick && !moving)
+        {
+            moving = true;
             Invoke("Move",delayTime);
+        }
     }
 	// Use this for initialization
 	void Start () {
@@ -31,6 +35,7 @@ public class Move_Up_Down : MonoBehaviour,IPointerClickHandler {
     void MoveUpDown()
     {
         transform.DOMoveY(transform.position.y + upDistance, moveTime).SetEase(easeType).SetLoops(times, LoopType.Yoyo).OnKill(() => {
+            moving = false;
             if (!stayNotDestroy)
                 Destroy(this.gameObject);
         });
@@ -38,6 +43,7 @@ public class Move_Up_Down : MonoBehaviour,IPointerClickHandler {
     void MoveLR()
     {
         transform.DOMoveX(transform.position.x + upDistance, moveTime).SetEase(easeType).SetLoops(times, LoopType.Yoyo).OnKill(() => {
+            moving = false;
             if (!stayNotDestroy)
                 Destroy(this.gameObject);
         });
