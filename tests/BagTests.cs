@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4, 5 and 6: the bag, its tools, and tools used on the room.
+// The bag, its tools, and tools used on the room.
 public class BagTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 13: dialogues, started by the level scripts.
+// Dialogues, started by the level scripts.
 public class DialogueTests
 {
     static Text Content()

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 3, 7 and 15: start, resume, close-ups and rooms, doors by steps, escape.
+// Start, resume, close-ups and rooms, doors by steps, escape.
 public class LevelFlowTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 23 to 27: the scripts of levels 2 to 6.
+// The scripts of levels 2 to 6.
 public class LevelTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 to 12: picture, number and letter locks, key-pads, tiles and ordered clicks.
+// Picture, number and letter locks, key-pads, tiles and ordered clicks.
 public class LockTests
 {
     static Sprite Pic(string name)

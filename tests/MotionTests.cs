@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14 and 22: fades, motions, the spinner and the idle timers.
+// Fades, motions, the spinner and the idle timers.
 public class MotionTests
 {
     [Fact]

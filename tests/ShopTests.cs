@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16 to 20: hints for coins, the coins panel, purchases, the banner and the rating switch.
+// Hints for coins, the coins panel, purchases, the banner and the rating switch.
 public class ShopTests
 {
     static string Text(string path)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 21: music and sound effects.
+// Music and sound effects.
 public class SoundTests
 {
     [Fact]
