@@ -86,44 +86,44 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		{
 			return;
 		}
-		rawParent = base.transform.parent;
+		rawParent = transform.parent;
 		SoundsManager.PlaySound_Pick();
 		GetComponent<Image>().raycastTarget = false;
 		if (!string.IsNullOrEmpty(Step_Add))
 		{
 			Steps.AddStep(Step_Add);
 		}
-		base.transform.DOKill();
+		transform.DOKill();
 		finish = true;
-		GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(base.transform));
-		base.transform.SetParent(PanelManager.GetInstance().panel);
-		base.transform.rotation = Quaternion.Euler(Vector3.zero);
-		if (base.transform.childCount == 0)
+		GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(transform));
+		transform.SetParent(PanelManager.GetInstance().panel);
+		transform.rotation = Quaternion.Euler(Vector3.zero);
+		if (transform.childCount == 0)
 		{
 			if (pickSpirte != null)
 			{
 				GetComponent<Image>().sprite = pickSpirte;
 			}
-			base.transform.DOMove(new Vector3(0f, 0f, base.transform.position.z), 0.3f);
-			base.transform.DOScale(1.8f, 0.3f).OnComplete(delegate
+			transform.DOMove(new Vector3(0f, 0f, transform.position.z), 0.3f);
+			transform.DOScale(1.8f, 0.3f).OnComplete(delegate
 			{
 				DestoryTool();
-				base.transform.DOMove(Tools.bag.position, 0.3f);
-				base.transform.DOScale(0f, 0.3f);
-				base.transform.GetComponent<Image>().DOFade(0f, 0.6f).OnComplete(delegate
+				transform.DOMove(Tools.bag.position, 0.3f);
+				transform.DOScale(0f, 0.3f);
+				transform.GetComponent<Image>().DOFade(0f, 0.6f).OnComplete(delegate
 				{
 					GameSave.instance.SaveTools();
 					if (CloseUsing)
 					{
 						if (closeUsingCount >= 0)
 						{
-							if (base.transform.parent.childCount == closeUsingCount + 1)
+							if (transform.parent.childCount == closeUsingCount + 1)
 							{
 								PanelManager.UnLoadUsingTools();
 							}
 							else
 							{
-								Debug.Log(base.transform.parent.childCount);
+								Debug.Log(transform.parent.childCount);
 							}
 						}
 						else
@@ -142,13 +142,13 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 						open.SetActive(true);
 						GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(open.transform));
 					}
-					Object.Destroy(base.gameObject);
+					Object.Destroy(gameObject);
 				});
 			});
 		}
-		else if (base.transform.childCount == 1)
+		else if (transform.childCount == 1)
 		{
-			Transform _realTool = base.transform.GetChild(0);
+			Transform _realTool = transform.GetChild(0);
 			GetComponent<Image>().color = Color.clear;
 			GetComponent<Image>().DOKill();
 			_realTool.GetComponent<Image>().raycastTarget = false;
@@ -156,8 +156,8 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 			{
 				_realTool.GetComponent<Image>().sprite = pickSpirte;
 			}
-			_realTool.SetParent(base.transform.parent);
-			_realTool.DOMove(new Vector3(0f, 0f, base.transform.position.z), 0.3f);
+			_realTool.SetParent(transform.parent);
+			_realTool.DOMove(new Vector3(0f, 0f, transform.position.z), 0.3f);
 			_realTool.DOScale(2.4f, 0.3f).OnComplete(delegate
 			{
 				DestoryTool();
@@ -199,94 +199,90 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		}
 		else
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 		if (!string.IsNullOrEmpty(SpriteName))
 		{
-			if (type == PickUpTool.ToolType.CanOpen)
+			if (type == ToolType.CanOpen)
 			{
-				Tools.InitTools(base.name, SpriteName, "CanOpen", UseTimes, combineName);
+				Tools.InitTools(name, SpriteName, "CanOpen", UseTimes, combineName);
 			}
-			else if (type == PickUpTool.ToolType.Evidence)
+			else if (type == ToolType.Evidence)
 			{
-				Tools.InitTools(base.name, SpriteName, "Evidence", UseTimes, combineName);
-				GameSave.instance.SaveEvidences(base.name);
+				Tools.InitTools(name, SpriteName, "Evidence", UseTimes, combineName);
+				GameSave.instance.SaveEvidences(name);
 			}
 			else
 			{
-				Tools.InitTools(base.name, SpriteName, string.Empty, UseTimes, combineName);
+				Tools.InitTools(name, SpriteName, string.Empty, UseTimes, combineName);
 			}
 			GameSave.instance.SaveTools();
-			GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(base.transform));
+			GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(transform));
 			Debug.Log("Save_Tool");
 		}
 		else
 		{
-			if (type == PickUpTool.ToolType.CanOpen)
+			if (type == ToolType.CanOpen)
 			{
-				Tools.InitTools(base.name, base.name, "CanOpen", UseTimes, combineName);
+				Tools.InitTools(name, name, "CanOpen", UseTimes, combineName);
 			}
-			else if (type == PickUpTool.ToolType.Evidence)
+			else if (type == ToolType.Evidence)
 			{
-				Tools.InitTools(base.name, base.name, "Evidence", UseTimes, combineName);
-				GameSave.instance.SaveEvidences(base.name);
+				Tools.InitTools(name, name, "Evidence", UseTimes, combineName);
+				GameSave.instance.SaveEvidences(name);
 			}
 			else
 			{
-				Tools.InitTools(base.name, base.name, string.Empty, UseTimes, combineName);
+				Tools.InitTools(name, name, string.Empty, UseTimes, combineName);
 			}
 			GameSave.instance.SaveTools();
 			Debug.Log("Save_Tool");
 		}
 		if (string.IsNullOrEmpty(SceneName))
 		{
-			Debug.Log(base.name + " : SceneName is Empty !");
+			Debug.Log(name + " : SceneName is Empty !");
 		}
 		else if (string.IsNullOrEmpty(Path))
 		{
-			Transform transform = PanelManager.mainRoot.Find(SceneName + "/" + base.name);
-			if (transform != null)
+			Transform inScene = PanelManager.mainRoot.Find(SceneName + "/" + name);
+			if (inScene != null)
 			{
-				Object.Destroy(transform.gameObject);
+				Object.Destroy(inScene.gameObject);
 			}
-			GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + base.name);
+			GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + name);
 		}
 		else
 		{
-			Transform transform2 = PanelManager.mainRoot.Find(SceneName + "/" + Path);
-			if (transform2 != null)
+			Transform inScene = PanelManager.mainRoot.Find(SceneName + "/" + Path);
+			if (inScene != null)
 			{
-				Object.Destroy(transform2.gameObject);
+				Object.Destroy(inScene.gameObject);
 			}
 			GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + Path);
 		}
-		if (type == PickUpTool.ToolType.CanOpen || type == PickUpTool.ToolType.Evidence)
+		if (type == ToolType.CanOpen || type == ToolType.Evidence)
 		{
-			Steps.AddStep(base.name);
+			Steps.AddStep(name);
 		}
-		if (type != PickUpTool.ToolType.Evidence)
+		if (type != ToolType.Evidence)
 		{
 			return;
 		}
 		if (GameStart.level == 1)
 		{
-			Transform transform3 = PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L1/F1");
-			transform3.gameObject.SetActive(true);
+			PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L1/F1").gameObject.SetActive(true);
 		}
-		else if (GameStart.level == 3 && base.name == "Y3DogDaliyPaper")
+		else if (GameStart.level == 3 && name == "Y3DogDaliyPaper")
 		{
-			Transform transform4 = PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L3/F3");
-			transform4.gameObject.SetActive(true);
+			PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L3/F3").gameObject.SetActive(true);
 		}
 		else if (GameStart.level == 4)
 		{
-			Transform transform5 = PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L4/F4");
-			transform5.gameObject.SetActive(true);
+			PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L4/F4").gameObject.SetActive(true);
 		}
 		else if (GameStart.level == 6)
 		{
-			Transform transform6 = PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L6/F6");
-			transform6.gameObject.SetActive(true);
+			PanelManager.GetInstance().panel.Find("Options/Mask2/Things/L6/F6").gameObject.SetActive(true);
 		}
 	}
 
@@ -296,21 +292,21 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		{
 			if (closeUsingCount >= 0)
 			{
-				if (base.transform.parent.childCount == closeUsingCount + 1)
+				if (transform.parent.childCount == closeUsingCount + 1)
 				{
-					Transform transform = Tools.ToolRoot.Find(DestoryToolName);
-					if (transform != null)
+					Transform tool = Tools.ToolRoot.Find(DestoryToolName);
+					if (tool != null)
 					{
-						Object.Destroy(transform.gameObject);
+						Object.Destroy(tool.gameObject);
 					}
 				}
 			}
 			else
 			{
-				Transform transform2 = Tools.ToolRoot.Find(DestoryToolName);
-				if (transform2 != null)
+				Transform tool = Tools.ToolRoot.Find(DestoryToolName);
+				if (tool != null)
 				{
-					Object.Destroy(transform2.gameObject);
+					Object.Destroy(tool.gameObject);
 				}
 			}
 		}
@@ -320,21 +316,21 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		}
 		if (closeUsingCount >= 0)
 		{
-			if (base.transform.parent.childCount == closeUsingCount + 1)
+			if (transform.parent.childCount == closeUsingCount + 1)
 			{
-				Transform transform3 = Tools.ToolRoot.Find(destoryToolName2);
-				if (transform3 != null)
+				Transform tool = Tools.ToolRoot.Find(destoryToolName2);
+				if (tool != null)
 				{
-					Object.Destroy(transform3.gameObject);
+					Object.Destroy(tool.gameObject);
 				}
 			}
 		}
 		else
 		{
-			Transform transform4 = Tools.ToolRoot.Find(destoryToolName2);
-			if (transform4 != null)
+			Transform tool = Tools.ToolRoot.Find(destoryToolName2);
+			if (tool != null)
 			{
-				Object.Destroy(transform4.gameObject);
+				Object.Destroy(tool.gameObject);
 			}
 		}
 	}
@@ -368,10 +364,10 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		{
 			foreach (string item in closeLoadPath)
 			{
-				Transform transform = PanelManager.mainRoot.Find(closeSceneNamePath + "/" + item);
-				if (transform != null)
+				Transform target = PanelManager.mainRoot.Find(closeSceneNamePath + "/" + item);
+				if (target != null)
 				{
-					Object.Destroy(transform.gameObject);
+					Object.Destroy(target.gameObject);
 				}
 				GameSave.instance.SaveDeletePath("Mains/" + closeSceneNamePath + "/" + item);
 			}
@@ -380,14 +376,14 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
 		{
 			return;
 		}
-		foreach (string item2 in openLoadPath)
+		foreach (string item in openLoadPath)
 		{
-			Transform transform2 = PanelManager.mainRoot.Find(closeSceneNamePath + "/" + item2);
-			if (transform2 != null)
+			Transform target = PanelManager.mainRoot.Find(closeSceneNamePath + "/" + item);
+			if (target != null)
 			{
-				transform2.gameObject.SetActive(true);
+				target.gameObject.SetActive(true);
 			}
-			GameSave.instance.SaveOpenPath("Mains/" + closeSceneNamePath + "/" + item2);
+			GameSave.instance.SaveOpenPath("Mains/" + closeSceneNamePath + "/" + item);
 		}
 	}
 

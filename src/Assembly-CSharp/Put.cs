@@ -70,35 +70,34 @@ public class Put : MonoBehaviour, IPointerClickHandler
 				{
 					foreach (string item in ShowPaths)
 					{
-						Transform transform = PanelManager.mainRoot.Find(SceneName + "/" + item);
-						transform.gameObject.SetActive(true);
+						PanelManager.mainRoot.Find(SceneName + "/" + item).gameObject.SetActive(true);
 						GameSave.instance.SaveOpenPath("Mains/" + SceneName + "/" + item);
 					}
 				}
 				if (HidePaths.Count > 0)
 				{
-					foreach (string item2 in HidePaths)
+					foreach (string item in HidePaths)
 					{
-						Object.Destroy(PanelManager.mainRoot.Find(SceneName + "/" + item2).gameObject);
-						GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + item2);
+						Object.Destroy(PanelManager.mainRoot.Find(SceneName + "/" + item).gameObject);
+						GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + item);
 					}
 				}
 				if (!string.IsNullOrEmpty(FinalOpenInScenePath))
 				{
-					Transform transform2 = PanelManager.mainRoot.Find(SceneName + "/" + FinalOpenInScenePath);
-					if (transform2 != null)
+					Transform target = PanelManager.mainRoot.Find(SceneName + "/" + FinalOpenInScenePath);
+					if (target != null)
 					{
-						transform2.gameObject.SetActive(true);
+						target.gameObject.SetActive(true);
 					}
 					GameSave.instance.SaveOpenPath("Mains/" + SceneName + "/" + FinalOpenInScenePath);
 					Debug.Log("Save_Open");
 				}
 				if (!string.IsNullOrEmpty(FinalCloseInScenePath))
 				{
-					Transform transform3 = PanelManager.mainRoot.Find(SceneName + "/" + FinalCloseInScenePath);
-					if (transform3 != null)
+					Transform target = PanelManager.mainRoot.Find(SceneName + "/" + FinalCloseInScenePath);
+					if (target != null)
 					{
-						Object.Destroy(transform3.gameObject);
+						Object.Destroy(target.gameObject);
 					}
 					GameSave.instance.SaveDeletePath("Mains/" + SceneName + "/" + FinalCloseInScenePath);
 					Debug.Log("Save_Hide");
@@ -126,7 +125,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
 				{
 					GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(showTar.transform));
 				}
-				showTar.gameObject.SetActive(true);
+				showTar.SetActive(true);
 				Image imaShow = showTar.GetComponent<Image>();
 				if (imaShow == null)
 				{
@@ -216,7 +215,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
 			foreach (GameObject finalShowTar in FinalShowTars)
 			{
 				GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(finalShowTar.transform));
-				finalShowTar.gameObject.SetActive(true);
+				finalShowTar.SetActive(true);
 				Image imaShow = finalShowTar.GetComponent<Image>();
 				if (imaShow == null)
 				{
@@ -250,24 +249,24 @@ public class Put : MonoBehaviour, IPointerClickHandler
 		foreach (GameObject finalHideTar in FinalHideTars)
 		{
 			GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(finalHideTar.transform));
-			Image imaShow2 = finalHideTar.GetComponent<Image>();
-			if (imaShow2 != null)
+			Image imaHide = finalHideTar.GetComponent<Image>();
+			if (imaHide != null)
 			{
-				imaShow2.DOFade(0f, ShowTime).OnKill(delegate
+				imaHide.DOFade(0f, ShowTime).OnKill(delegate
 				{
 					if (HideTars.Count > 0 && FinalShowTars.Count <= 0)
 					{
-						foreach (GameObject hideTar2 in HideTars)
+						foreach (GameObject hideTar in HideTars)
 						{
-							Object.Destroy(hideTar2);
+							Object.Destroy(hideTar);
 						}
 					}
-					Object.Destroy(imaShow2.gameObject);
+					Object.Destroy(imaHide.gameObject);
 				});
 			}
 			else
 			{
-				Object.Destroy(finalHideTar.gameObject);
+				Object.Destroy(finalHideTar);
 			}
 		}
 	}

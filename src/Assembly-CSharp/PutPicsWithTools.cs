@@ -74,8 +74,7 @@ public class PutPicsWithTools : MonoBehaviour, IPointerClickHandler
 			{
 				if (openTarsPaths.Count > i)
 				{
-					Transform transform = PanelManager.mainRoot.Find(sceneName + "/" + openTarsPaths[i]);
-					transform.gameObject.SetActive(true);
+					PanelManager.mainRoot.Find(sceneName + "/" + openTarsPaths[i]).gameObject.SetActive(true);
 				}
 				if (closeTarsPaths.Count > i)
 				{
@@ -98,30 +97,29 @@ public class PutPicsWithTools : MonoBehaviour, IPointerClickHandler
 				}
 				if (finalCloseTars.Count > 0)
 				{
-					for (int k = 0; k < finalCloseTars.Count; k++)
+					for (int j = 0; j < finalCloseTars.Count; j++)
 					{
-						Object.Destroy(finalCloseTars[k]);
+						Object.Destroy(finalCloseTars[j]);
 					}
 				}
 				if (!string.IsNullOrEmpty(sceneName))
 				{
 					if (finalOpenTarsPaths.Count > 0)
 					{
-						for (int l = 0; l < finalOpenTarsPaths.Count; l++)
+						for (int j = 0; j < finalOpenTarsPaths.Count; j++)
 						{
-							Transform transform2 = PanelManager.mainRoot.Find(sceneName + "/" + finalOpenTarsPaths[l]);
-							transform2.gameObject.SetActive(true);
+							PanelManager.mainRoot.Find(sceneName + "/" + finalOpenTarsPaths[j]).gameObject.SetActive(true);
 						}
 					}
 					if (finalCloseTarsPaths.Count > 0)
 					{
-						for (int m = 0; m < finalCloseTarsPaths.Count; m++)
+						for (int j = 0; j < finalCloseTarsPaths.Count; j++)
 						{
-							Object.Destroy(PanelManager.mainRoot.Find(sceneName + "/" + finalCloseTarsPaths[m]).gameObject);
+							Object.Destroy(PanelManager.mainRoot.Find(sceneName + "/" + finalCloseTarsPaths[j]).gameObject);
 						}
 					}
 				}
-				Object.Destroy(base.gameObject);
+				Object.Destroy(gameObject);
 			}
 			break;
 		}
