@@ -106,7 +106,7 @@ public class TipsInfo
     {
         get
         {
-            return this.gameID.ToString() + this.page.ToString() + this.language;
+            return this.gameID + this.page + this.language;
         }
     }
 }

@@ -14,10 +14,10 @@ public class GameSave : MonoBehaviour {
         {
             instance.df = JsonUtility.FromJson<DataForSave>(_s);
         }
-        string _s3 = PlayerPrefs.GetString("Evidences");
-        if (_s3 != string.Empty)
+        string _evidences = PlayerPrefs.GetString("Evidences");
+        if (_evidences != string.Empty)
         {
-            instance.df.evidences = JsonUtility.FromJson<DataForSave>(_s3).evidences;
+            instance.df.evidences = JsonUtility.FromJson<DataForSave>(_evidences).evidences;
         }
     }
 
@@ -204,36 +204,36 @@ public class GameSave : MonoBehaviour {
     }
     public void SaveDeletePath(string path)
     {
-        List<string> _tools = new List<string>();
+        List<string> _paths = new List<string>();
         if (instance.df.deletePath != null)
         {
             foreach (string p in instance.df.deletePath)
             {
-                _tools.Add(p);
+                _paths.Add(p);
             }
         }
-        if (!_tools.Contains(path))
+        if (!_paths.Contains(path))
         {
-            _tools.Add(path);
+            _paths.Add(path);
         }
-        instance.df.deletePath = _tools.ToArray();
+        instance.df.deletePath = _paths.ToArray();
         SaveDataToJson();
     }
     public void SaveOpenPath(string path)
     {
-        List<string> _tools = new List<string>();
+        List<string> _paths = new List<string>();
         if (instance.df.openPath != null)
         {
             foreach (string p in instance.df.openPath)
             {
-                _tools.Add(p);
+                _paths.Add(p);
             }
         }
-        if (!_tools.Contains(path))
+        if (!_paths.Contains(path))
         {
-            _tools.Add(path);
+            _paths.Add(path);
         }
-        instance.df.openPath = _tools.ToArray();
+        instance.df.openPath = _paths.ToArray();
         SaveDataToJson();
     }
     void SaveDataToJson()

@@ -17,7 +17,7 @@ public class ClickOnTools : MonoBehaviour,IPointerClickHandler {
             PanelManager.UnLoadUsingTools();
             for (int t = 1; t < PanelManager.GetInstance().usingRoot.childCount; t++)
             {
-                PanelManager.GetInstance().usingRoot.GetChild(t).transform.DOKill();
+                PanelManager.GetInstance().usingRoot.GetChild(t).DOKill();
             }
             bool _p = PanelManager.GetInstance().usingRoot.Find(combineName) == null;
             if (combineName == string.Empty || _p)
@@ -83,7 +83,7 @@ public class ClickOnTools : MonoBehaviour,IPointerClickHandler {
             PanelManager.UnLoadUsingTools();
             for (int t = 1; t < PanelManager.GetInstance().usingRoot.childCount; t++)
             {
-                PanelManager.GetInstance().usingRoot.GetChild(t).transform.DOKill();
+                PanelManager.GetInstance().usingRoot.GetChild(t).DOKill();
             }
             if (Tools.usingTool == transform)
             {

@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -27,7 +26,7 @@ public class Y6ClickClose : MonoBehaviour, IPointerClickHandler
         tr.DOKill();
         tr.DOScale(0, 0.4f).SetEase(Ease.InBack).OnKill(delegate ()
         {
-            UnityEngine.Object.Destroy(this.gameObject);
+            Destroy(gameObject);
         });
     }
 }

@@ -34,7 +34,7 @@ public class Y6LevelPassManager : MonoBehaviour
     {
         if (level == 1)
         {
-            return Y6LevelPassManager.HaveEvidence("Y1EvidenceMP3") || Y6LevelPassManager.HaveEvidence("Y1Radio");
+            return HaveEvidence("Y1EvidenceMP3") || HaveEvidence("Y1Radio");
         }
         else if (level == 2)
         {
@@ -42,11 +42,11 @@ public class Y6LevelPassManager : MonoBehaviour
         }
         else if (level == 3)
         {
-            return Y6LevelPassManager.HaveEvidence("Y3DogDaliyPaper");
+            return HaveEvidence("Y3DogDaliyPaper");
         }
         else if (level == 4)
         {
-            return Y6LevelPassManager.HaveEvidence("Y4DogNet");
+            return HaveEvidence("Y4DogNet");
         }
         else if (level == 5)
         {
@@ -54,7 +54,7 @@ public class Y6LevelPassManager : MonoBehaviour
         }
         else if (level == 6)
         {
-            return Y6LevelPassManager.HaveEvidence("Y6Information");
+            return HaveEvidence("Y6Information");
         }
         return false;
     }
