@@ -31,19 +31,19 @@ public class GameSave : MonoBehaviour {
     }
     public void SaveEvidences(string name)
     {
-        List<string> _ss = new List<string>();
+        List<string> _evidences = new List<string>();
         if (instance.df.evidences != null && instance.df.evidences.Length > 0)
         {
             foreach (string p in instance.df.evidences)
             {
-                _ss.Add(p);
+                _evidences.Add(p);
             }
         }
-        if (!_ss.Contains(name))
+        if (!_evidences.Contains(name))
         {
-            _ss.Add(name);
+            _evidences.Add(name);
         }
-        instance.df.evidences =_ss.ToArray();
+        instance.df.evidences =_evidences.ToArray();
         SaveEvidencesToJson();
     }
     private void AddSteps()
@@ -146,19 +146,19 @@ public class GameSave : MonoBehaviour {
     }
     public void SaveStep(string strs)
     {
-        List<string> _sss = new List<string>();
+        List<string> _steps = new List<string>();
         if (instance.df.finishSteps != null && instance.df.finishSteps.Length>0)
         {
             foreach (string _s in instance.df.finishSteps)
             {
-                _sss.Add(_s);
+                _steps.Add(_s);
             }
         }
-        if (!_sss.Contains(strs))
+        if (!_steps.Contains(strs))
         {
-            _sss.Add(strs);
+            _steps.Add(strs);
         }
-        instance.df.finishSteps = _sss.ToArray();
+        instance.df.finishSteps = _steps.ToArray();
         SaveDataToJson();
     }
     public void SaveTools()
